@@ -24,6 +24,7 @@ public class SoundManager:MonoBehaviour
 	{
 		get{return isSound;}
 		set{
+			isSound=value;
 			gameplaybackground.mute=!isSound;
 			if(Application.loadedLevel==1)
 				menuaudio.mute=true;
