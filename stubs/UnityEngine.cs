@@ -512,7 +512,7 @@ namespace UnityEngine
 					loading=null;
 				}
 			}
-			foreach(MonoBehaviour b in objects.ToArray().SelectMany(o=>o.components.OfType<MonoBehaviour>()).ToArray())
+			foreach(MonoBehaviour b in objects.SelectMany(o=>o.components.OfType<MonoBehaviour>()).ToArray())
 			{
 				if(!b.enabled || !b.gameObject.activeInHierarchy)
 					continue;
