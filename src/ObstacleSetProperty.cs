@@ -39,6 +39,8 @@ public class ObstacleSetProperty : MonoBehaviour
 		MeshFilter[] meshFilters=GetComponentsInChildren<MeshFilter>();
 		foreach(MeshFilter mf in meshFilters)
 		{
+			if(mf==meshfilter)
+				continue;
 			Vector3 relpos=mf.transform.localPosition;
 			Bounds lbounds=mf.sharedMesh.bounds;
 

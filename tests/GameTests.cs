@@ -240,6 +240,14 @@ public class GameTests
 		Assert.Equal(5,set.obstacles.Count);
 		Assert.Equal(10f+8f,GameObject.Find("RoadPiece").transform.position.z,3);
 		Assert.Equal(40f+16f,GameObject.Find("Barrier").transform.position.z,3);
+
+		// Its own mesh counts once, at its own origin, wherever the set stands under its parent;
+		// the farthest child mesh is now the Barrier's, at 56.
+		set.transform.parent=new GameObject("Road").transform;
+		set.transform.localPosition=new Vector3(0f,0f,100f);
+		set.gameObject.AddComponent<MeshFilter>().sharedMesh=new Mesh{bounds=new Bounds(Vector3.zero,new Vector3(1f,1f,1f))};
+		set.RecalculateBounds();
+		Assert.Equal(56.5f,set.bounds.max.z);
 	}
 
 	[Fact]
