@@ -20,8 +20,7 @@ public class Obstacle : MonoBehaviour {
 	private float animatetimer=0.0f;
 	void OnEnable()
 	{
-		GameObject refobj=GameObject.Find("Main");
-		mn=refobj.GetComponent<Main>();
+		mn=GameObject.Find("Main").GetComponent<Main>();
     
 		//for diactivating tyre in shop
 		if(mn.tyrenotbought!=0 && objecttype!=type.normal)
@@ -43,7 +42,7 @@ public class Obstacle : MonoBehaviour {
 		{
 			animatetimer+=Time.deltaTime;
 			transform.position+=new Vector3(0.0f,Time.deltaTime,Time.deltaTime*6F);
-			transform.gameObject.transform.rotation = Quaternion.Euler(0f,animatetimer * 360 * 2, 0f);
+			transform.rotation = Quaternion.Euler(0f,animatetimer * 360 * 2, 0f);
 		}
 	}
 	
