@@ -12,7 +12,7 @@ public class Obstacle : MonoBehaviour {
 
 	public type objecttype=type.normal;
 	public float speed;
-	private Main mn;
+	private Main main;
 	public Renderer renderer;
 	public bool ishit=false;
 
@@ -20,10 +20,10 @@ public class Obstacle : MonoBehaviour {
 	private float animatetimer=0.0f;
 	void OnEnable()
 	{
-		mn=GameObject.Find("Main").GetComponent<Main>();
+		main=GameObject.Find("Main").GetComponent<Main>();
     
 		//for diactivating tyre in shop
-		if(mn.tyrenotbought!=0 && objecttype!=type.normal)
+		if(main.tyrenotbought!=0 && objecttype!=type.normal)
 		gameObject.SetActive(false);
 	
 	}
@@ -55,19 +55,19 @@ public class Obstacle : MonoBehaviour {
 				switch(objecttype)
 				{
 				case type.normal:
-					mn.AfterHitObstacle(gameObject);
+					main.AfterHitObstacle(gameObject);
 					break;
 				case type.addtime:
 					isanimate=true;
-					mn.timerboost();
+					main.timerboost();
 					break;
 				case type.x2:
 					isanimate=true;
-					mn.x2boost();
+					main.x2boost();
 					break;
 				case type.x3:
 					isanimate=true;
-					mn.x3boost();
+					main.x3boost();
 					break;
 				}
 				

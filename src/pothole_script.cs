@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class pothole_script : MonoBehaviour {
 
-	Main mm;
+	Main main;
 	// Use this for initialization
 	void Start () {
-		mm=GameObject.Find("Main").GetComponent<Main>();
+		main=GameObject.Find("Main").GetComponent<Main>();
 	}
 	
 	// Update is called once per frame
@@ -20,7 +20,7 @@ public class pothole_script : MonoBehaviour {
 			if(other.transform.tag=="Player")
 			{
 	
-				mm.skidsave();
+				main.skidsave();
 
 			}	
 		}
