@@ -7,9 +7,9 @@ public class OrthographicCamera : MonoBehaviour
 	void OnEnable()
 	{
 		//use orthographic camera to place scenes of different aspects
-		float orthographicSize = uicamera.orthographicSize * 2.0f;
-		float targetAspect=orthographicSize * Screen.width / Screen.height;
+		float viewHeight = uicamera.orthographicSize * 2.0f;
+		float viewWidth=viewHeight * Screen.width / Screen.height;
 		
-		transform.localScale = new Vector3(targetAspect, orthographicSize, 0.1f);
+		transform.localScale = new Vector3(viewWidth, viewHeight, 0.1f);
 	}
 }
