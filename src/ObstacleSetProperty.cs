@@ -16,9 +16,9 @@ public class ObstacleSetProperty : MonoBehaviour
 
 	public void InitObstaclePosition(float t)
 	{
-		foreach(Transform builds in transform)
+		foreach(Transform child in transform)
 		{
-			Obstacle ob=builds.GetComponent<Obstacle>();
+			Obstacle ob=child.GetComponent<Obstacle>();
 			obstacles.Add(ob);
 			ob.transform.position+=new Vector3(0.0f,0.0f,t*ob.speed);
 		}
